@@ -1,0 +1,15 @@
+using System.Web;
+using System.Web.Mvc;
+using sybevik.Model;
+using BRADENO;
+
+namespace sybevik.Controllers
+{
+    public class ReviewController : Controller
+    {
+        public ActionResult review()
+        {
+            return View();
+        }
+    }
+}
