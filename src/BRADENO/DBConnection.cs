@@ -33,9 +33,9 @@ namespace BRADENO
 
         public void openConnection()
         {
-            // Each call builds a new connection; MultipleActiveResultSets lets a reader stay open
-            // while other commands run on the same connection.
-            con = new SqlConnection(@"Data Source=(LocalDB)\v11.0;AttachDbFilename=C:\Users\devuser\OneDrive\Documents\Visual Studio 2012\Projects\sybevik (Latest)\sybevik (Latest)\sybevik\sybevik\App_Data\wordutipia.mdf;Integrated Security=True;MultipleActiveResultSets=True;Application Name=EntityFramework");
+            // Each call builds a new connection from web.config's "wordutipia"; MultipleActiveResultSets
+            // there lets a reader stay open while other commands run on the same connection.
+            con = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["wordutipia"].ConnectionString);
             // Closing a connection that was never opened does nothing, so the Open that follows
             // always starts from a closed connection.
             con.Close();

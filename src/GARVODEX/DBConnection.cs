@@ -22,13 +22,13 @@ namespace GARVODEX
         public System.Data.DataSet ds;
 
         /// <summary>
-        /// Opens a new LocalDB connection each time, attaching the database file given in the
-        /// connection string.
+        /// Opens a new connection each time, to the database that web.config's "Quester"
+        /// connection string names.
         /// </summary>
         public void openConnection()
         {
 
-	    con = new SqlConnection(@"Data Source=(LocalDB)\v11.0;AttachDbFilename=C:\Users\devuser\OneDrive\Documents\Visual Studio 2012\Projects\sybevik (Latest)\sybevik (Latest)\sybevik\sybevik\App_Data\Quester.mdf;Integrated Security=True");
+	    con = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["Quester"].ConnectionString);
 
             con.Open();
         }

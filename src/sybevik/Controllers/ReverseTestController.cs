@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using sybevik.Model;
 using BRADENO;
 
 namespace sybevik.Controllers

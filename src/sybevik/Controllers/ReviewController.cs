@@ -1,6 +1,5 @@
 using System.Web;
 using System.Web.Mvc;
-using sybevik.Model;
 using BRADENO;
 
 namespace sybevik.Controllers

@@ -1,0 +1,1 @@
+<%@ Application Inherits="sybevik.MvcApplication" Language="C#" %>
