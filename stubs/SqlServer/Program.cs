@@ -5,17 +5,20 @@
 //   dotnet SqlServer.dll --schema <dir> --data <dir> [--port 1433]
 // Requests: SQL batches, sp_executesql RPCs (parameters nvarchar, int, bigint, bit, float, datetime,
 // datetime2, date, decimal), transactions begun/committed/rolled back through the transaction manager.
-// T-SQL it covers, as the site's data classes and Entity Framework 6 send it:
+// T-SQL it covers, as the site's data classes (src/BRADENO, src/GARVODEX) and Entity Framework 6's
+// queries (Where/Contains/FirstOrDefault/ToList on one table) send it:
 //   SELECT / INSERT (VALUES or SELECT) / UPDATE / DELETE with joins, subqueries, GROUP BY/HAVING,
-//   CASE, CAST(x AS float|bit|int), ROW_NUMBER() OVER (PARTITION BY ..), LIKE .. ESCAPE;
-//   N'..' literals, [brackets], dbo. and [dbo]. prefixes, @parameters (any case),
-//   SELECT TOP (n) (also inside a subquery), TOP (100) PERCENT .. ORDER BY NEWID(),
+//   CASE, CAST(x AS float|bit|int) (also as a subquery column), ROW_NUMBER() OVER (PARTITION BY ..),
+//   LIKE @p ESCAPE N'~'; N'..' literals, [brackets], dbo. and [dbo]. prefixes, @parameters in any
+//   case, SELECT TOP (n) (also inside a subquery), TOP (100) PERCENT .. ORDER BY NEWID(),
 //   ..; SELECT SCOPE_IDENTITY() (numeric(38,0)), convert(varchar, date, 113), ISNULL;
 //   schema scripts: CREATE TABLE with int, bigint, float, bit, datetime, nvarchar(n|max),
 //   IDENTITY(1,1), PRIMARY KEY, NULL/NOT NULL, and multi-row INSERT .. VALUES.
-// SQL Server behaviour kept: text columns compare case-insensitively (= and LIKE), AVG of ints is
-// an int, a float stored in an int column is truncated, 'True'/'False' stored in a bit column are
-// 1/0, and result columns carry the declared type of the table column.
+// Not covered: anything else, e.g. Entity Framework's own INSERT/UPDATE (SaveChanges), @@ROWCOUNT,
+// '+' on strings, system views and functions. A statement that fails comes back as an error.
+// SQL Server behaviour kept: text columns compare case-insensitively (=, LIKE, ORDER BY), AVG of
+// ints is an int, a float stored in an int column is truncated, 'True'/'False' stored in a bit
+// column are 1/0, and result columns carry the declared type of the table column.
 using System.Net;
 using System.Net.Sockets;
 
