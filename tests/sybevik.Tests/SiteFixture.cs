@@ -16,16 +16,14 @@ namespace sybevik.Tests
         {
             var repo = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(repo, "start.sh"))) repo = Path.GetDirectoryName(repo);
-            var info = new ProcessStartInfo("bash", Path.Combine(repo, "start.sh"));
+            var info = new ProcessStartInfo("bash", Path.Combine(repo, "start.sh")) { RedirectStandardOutput = true };
             info.Environment["SYBEVIK_DATA"] = data;
             start = Process.Start(info);
-            using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
-            for (var deadline = DateTime.Now.AddMinutes(10); ; Thread.Sleep(1000))
-            {
-                if (start.HasExited) throw new Exception("start.sh ended with " + start.ExitCode);
-                try { if (client.GetAsync(BaseUrl).Result.IsSuccessStatusCode) break; }
-                catch (AggregateException) when (DateTime.Now < deadline) { }
-            }
+            // Only our own start.sh's word counts: another site may hold the port until it stops.
+            for (string line; (line = start.StandardOutput.ReadLine()) != "site: " + BaseUrl; Console.WriteLine(line))
+                if (line == null) throw new Exception("start.sh ended before the site was up");
+            start.OutputDataReceived += (_, e) => Console.WriteLine(e.Data);
+            start.BeginOutputReadLine();
         }
 
         /// <summary>A client with its own cookie session that does not follow redirects.</summary>
