@@ -22,8 +22,7 @@ namespace sybevik.Tests
             // Only our own start.sh's word counts: another site may hold the port until it stops.
             for (string line; (line = start.StandardOutput.ReadLine()) != "site: " + BaseUrl; Console.WriteLine(line))
                 if (line == null) throw new Exception("start.sh ended before the site was up");
-            start.OutputDataReceived += (_, e) => Console.WriteLine(e.Data);
-            start.BeginOutputReadLine();
+            Task.Run(() => { for (string line; (line = start.StandardOutput.ReadLine()) != null;) Console.WriteLine(line); });
         }
 
         /// <summary>A client with its own cookie session that does not follow redirects.</summary>
