@@ -414,9 +414,7 @@ namespace GARVODEX
         dbconn.openConnection();
         dbconn.com = new SqlCommand("Delete from tblRandomDefinitionsQ Where UserId=" + UserId + "", dbconn.con);
         retint = dbconn.com.ExecuteNonQuery();
-        // The Phrase column, not Definition, is copied into the Definition column of the drill
-        // table.
-        string sql = "Insert into tblRandomDefinitionsQ (UserId, WordId, Definition) SELECT TOP (100) PERCENT UserId, WordId, Phrase FROM dbo.tblwordsQ WHERE (UserId = " + UserId + ") ORDER BY NEWID()";
+        string sql = "Insert into tblRandomDefinitionsQ (UserId, WordId, Definition) SELECT TOP (100) PERCENT UserId, WordId, Definition FROM dbo.tblwordsQ WHERE (UserId = " + UserId + ") ORDER BY NEWID()";
         dbconn.com = new SqlCommand(sql, dbconn.con);
         retint = dbconn.com.ExecuteNonQuery();
         dbconn.closeConnection();
@@ -427,7 +425,7 @@ namespace GARVODEX
         dbconn.ClearPools();
         dbconn.openConnection();
         dbconn.da = new SqlDataAdapter("SELECT WordId, Definition FROM dbo.tblRandomDefinitionsQ WHERE (UserId = " + UserId + ")", dbconn.con);
-        dbconn.da.Fill(retds, "tblRandomDefinitionsQ");
+        dbconn.da.Fill(retds, "tblRandomDefinitions");
         dbconn.closeConnection();
         return retds;
     }

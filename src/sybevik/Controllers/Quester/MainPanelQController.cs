@@ -77,6 +77,8 @@ namespace sybevik.Controllers.Quester
                 rowindex = dt.Rows.Count - 1;
                 Session["rowindex"] = rowindex.ToString();
                 Session["WordId"] = dt.Rows[rowindex]["WordId"].ToString();
+                ViewBag.x = dt.Rows[rowindex]["Word"].ToString();
+                Session["ViewBag.x"] = ViewBag.x;
             }
 
             return View("MainPanelQ");

@@ -46,6 +46,7 @@ namespace sybevik.Controllers.Quester
                 rowindex = Int32.Parse(Session["rowindex"].ToString());
                 Session["WordId"] = ds.Tables["tblRandomDefinitions"].Rows[rowindex]["WordId"].ToString();
                 ViewBag.z = ds.Tables["tblRandomDefinitions"].Rows[rowindex]["Definition"].ToString();
+                Session["ViewBag.z"] = ViewBag.z;
             }
         }
 
