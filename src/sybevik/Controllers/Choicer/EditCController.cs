@@ -54,6 +54,7 @@ namespace sybevik.Controllers.Choicer
                         if (check == "No")
                         {
                             var flag = WordBll.UpdateWord(int.Parse(Request.QueryString["WordId"].ToString()), question, "", "", "", "", catid, 0, shared);
+                            flag = int.Parse(Request.QueryString["WordId"].ToString());
 
                             WordBll.DeleteAnswerByWordId(int.Parse(Request.QueryString["WordId"].ToString()));
 
@@ -105,6 +106,7 @@ namespace sybevik.Controllers.Choicer
                 else
                 {
                     var flag = WordBll.UpdateWord(int.Parse(Request.QueryString["WordId"].ToString()), question, "", "", "", "", 1, 0, shared);
+                    flag = int.Parse(Request.QueryString["WordId"].ToString());
 
                     WordBll.DeleteAnswerByWordId(int.Parse(Request.QueryString["WordId"].ToString()));
 
