@@ -11,6 +11,7 @@ namespace sybevik.Controllers
         Test TestBll = new Test();
         public ActionResult createANote()
         {
+            Session["UserId"] = 1;
             return View();
         }
 
