@@ -273,15 +273,17 @@ namespace GARVODEX
             return retdouble;
         }
         /// <summary>
-        /// Score is correct over total times 100. For example, 7 of 10 gives 70. The double is
-        /// written straight into the SQL text.
+        /// Score is correct over total times 100. For example, 7 of 10 gives 70. A test with no
+        /// words scores 0.
         /// </summary>
         public int UpdateTestScore(int TestId)
         {
-            double TestScore = (GetTotalCorrectWords(TestId) / GetTotalTestWords(TestId)) * 100;
+            double TotalWords = GetTotalTestWords(TestId);
+            double TestScore = TotalWords == 0 ? 0 : (GetTotalCorrectWords(TestId) / TotalWords) * 100;
             dbconn.ClearPools();
             dbconn.openConnection();
-            dbconn.com = new SqlCommand("Update tblTests set Score=" + TestScore + " Where TestId=" + TestId, dbconn.con);
+            dbconn.com = new SqlCommand("Update tblTests set Score=@Score Where TestId=" + TestId, dbconn.con);
+            dbconn.com.Parameters.AddWithValue("@Score", TestScore);
             retint = dbconn.com.ExecuteNonQuery();
             dbconn.closeConnection();
             return retint;
@@ -306,19 +308,19 @@ namespace GARVODEX
             return retint;
         }
         /// <summary>
-        /// Reads Score as Int32. If the id is missing, this returns the retint left by the previous
-        /// call.
+        /// Reads Score as Int32. If the id is missing, this returns 0.
         /// </summary>
         public int GetTestScoreById(int TestId)
         {
+            retint = 0;
             dbconn.ClearPools();
             dbconn.openConnection();
             dbconn.com = new SqlCommand("SELECT Score from tblTestsQ where TestId=" + TestId, dbconn.con);
             dbconn.dr = dbconn.com.ExecuteReader();
             if (dbconn.dr.Read())
             {
-                // GetInt32 throws on a NULL score.
-                retint = dbconn.dr.GetInt32(0);
+                // A test not yet scored has a NULL score: 0.
+                retint = dbconn.dr.IsDBNull(0) ? 0 : dbconn.dr.GetInt32(0);
             }
             dbconn.dr.Close();
             dbconn.closeConnection();
@@ -326,11 +328,11 @@ namespace GARVODEX
         }
         /// <summary>
         /// AVG over int Score is integer in SQL Server, so the average is truncated. For example,
-        /// 70 and 75 give 72. The result is 0 when every score is null. A user with no tests keeps
-        /// the previous retint.
+        /// 70 and 75 give 72. The result is 0 when every score is null or the user has no tests.
         /// </summary>
         public int GetAverageTestScore(int UserId)
         {
+            retint = 0;
             dbconn.ClearPools();
             dbconn.openConnection();
             dbconn.com = new SqlCommand("SELECT CASE When AVG(Score) IS NULL then 0 else AVG(Score) END AS Score FROM  dbo.tblTestsQ GROUP BY UserId HAVING (UserId = " + UserId + ")", dbconn.con);

@@ -33,6 +33,7 @@ namespace GARVODEX
         }
         public DataSet SelectUsers()
         {
+            retds.Clear();
             dbconn.ClearPools();
             dbconn.openConnection();
             dbconn.da = new System.Data.SqlClient.SqlDataAdapter("SELECT UserId,UserName FROM dbo.tblUser WHERE Status='Active'", dbconn.con);
@@ -75,16 +76,14 @@ namespace GARVODEX
             DateTime presdate = DateTime.Today;
             DateTime enddate = presdate.AddDays(30);
             dbconn.openConnection();
-            dbconn.com = new System.Data.SqlClient.SqlCommand("Insert into tblUser (UserName, Password, ForeName, SurName, Email, RegMode, Status) values(@UserName,@Password,@ForeName,@SurName,@Email,'Trial', 'Active')", dbconn.con);
+            dbconn.com = new System.Data.SqlClient.SqlCommand("Insert into tblUser (UserName, Password, ForeName, SurName, Email, RegMode, Status) values(@UserName,@Password,@ForeName,@SurName,@Email,'Trial', 'Active');SELECT SCOPE_IDENTITY()", dbconn.con);
             dbconn.com.Parameters.AddWithValue("@UserName", UserName ?? "");
             dbconn.com.Parameters.AddWithValue("@Password", Password ?? "");
             dbconn.com.Parameters.AddWithValue("@ForeName", ForeName ?? "");
             dbconn.com.Parameters.AddWithValue("@SurName", SurName ?? "");
             dbconn.com.Parameters.AddWithValue("@Email", Email ?? "");
-            retint = dbconn.com.ExecuteNonQuery();
+            int UserId = Convert.ToInt32(dbconn.com.ExecuteScalar());
             dbconn.closeConnection();
-
-            int UserId = GetMaxUserId();
 
             dbconn.openConnection();
             dbconn.com = new System.Data.SqlClient.SqlCommand("Insert into tblUserDetails (UserId, JoiningDate, EndDate, RemainingDays) values(@UserId,@JoiningDate,@EndDate,30)", dbconn.con);

@@ -266,11 +266,11 @@ namespace GARVODEX
         dbconn.ClearPools();
         dbconn.openConnection();
         // The test-word rows are removed after the word itself. The returned count is from the
-        // second delete only.
+        // first delete: the words removed.
         dbconn.com = new SqlCommand("Delete from tblwordsQ Where WordId=" + WordId + "",dbconn.con);
         retint = dbconn.com.ExecuteNonQuery();
         dbconn.com = new SqlCommand("Delete from tblTestWordsQ Where WordId=" + WordId + "", dbconn.con);
-        retint = dbconn.com.ExecuteNonQuery();
+        dbconn.com.ExecuteNonQuery();
         dbconn.closeConnection();
         return retint;
     }

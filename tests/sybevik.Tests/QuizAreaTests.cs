@@ -47,19 +47,21 @@ namespace sybevik.Tests
         }
 
         [Fact]
-        public async Task TestsPageListsTheArchivedTests()
+        public async Task TestsPageListsUser1sArchivedTests()
         {
+            site.Query("Quester", "INSERT INTO tblTestsQ (UserId, TestType, Status, IsArchived, Score) VALUES (2, 'Word', 'Complete', 'Yes', 90)");
             var items = Items(await site.Get(site.NewSession(), "TestMainQ/testMainQ"), "list");
-            var ids = site.Query("Quester", "SELECT TestId FROM tblTestsQ WHERE IsArchived='Yes'").Select(r => r[0].ToString()).ToList();
+            var ids = site.Query("Quester", "SELECT TestId FROM tblTestsQ WHERE UserId=1 AND IsArchived='Yes'").Select(r => r[0].ToString()).ToList();
             Assert.NotEmpty(ids);
             Assert.Equal(ids.Order(), items.Select(i => i.Split(' ')[0]).Order());
         }
 
         [Fact]
-        public async Task NotesPageListsEveryNote()
+        public async Task NotesPageListsUser1sNotes()
         {
+            site.Query("Quester", "INSERT INTO tblNotesQ (UserId, Category, Title, NoteContent) VALUES (2, '', 'Another user''s note', 'not user 1''s')");
             var items = Items(await site.Get(site.NewSession(), "UserNotesQ/userNotesQ"), "notes");
-            var titles = site.Query("Quester", "SELECT Title FROM tblNotesQ").Select(r => r[0].ToString()).ToList();
+            var titles = site.Query("Quester", "SELECT Title FROM tblNotesQ WHERE UserId=1").Select(r => r[0].ToString()).ToList();
             Assert.NotEmpty(titles);
             Assert.Equal(titles.Order(), items.Select(i => Regex.Match(i, "<b>(.*?)</b>").Groups[1].Value).Order());
         }
@@ -79,14 +81,18 @@ namespace sybevik.Tests
             Assert.Equal(drill[1][1].ToString(), (await Show(c, controller + "/btnNext_Click", span))[0]);
         }
 
-        [Fact]
-        public async Task WordDrillPreviousAtTheFirstWordWrapsToTheLastAndShowsIt()
+        [Theory, MemberData(nameof(Drills))]
+        public async Task PreviousAtTheFirstEntryWrapsToTheLastAndShowsIt(string page, string table, string column, string span)
         {
             var c = site.NewSession();
-            await site.Get(c, "MainPanelQ/mainPanelQ");
-            var last = Values(Drill("tblRandomWordsQ", "Word").Last()[0]);
-            Assert.Equal(new[] { last[0] }, await Show(c, "MainPanelQ/btnPrevious_Click", "x"));
-            Assert.Equal(new[] { last[0], last[1] }, await Show(c, "MainPanelQ/btnHint_Click", "x", "y"));
+            await site.Get(c, page);
+            var controller = page.Split('/')[0];
+            var drill = Drill(table, column);
+            var last = drill[^1][1].ToString();
+            Assert.Equal(new[] { last }, await Show(c, controller + "/btnPrevious_Click", span));
+            Assert.Equal(new[] { last, Values(drill[^1][0])[1] }, await Show(c, controller + "/btnHint_Click", span, "y"));
+            Assert.Equal(new[] { drill[^2][1].ToString() }, await Show(c, controller + "/btnPrevious_Click", span));
+            Assert.Equal(new[] { last }, await Show(c, controller + "/btnNext_Click", span));
         }
 
         [Fact]
@@ -142,6 +148,14 @@ namespace sybevik.Tests
         }
 
         [Fact]
+        public async Task TestsPageShowsALastCompletedTestWithNoScoreAs0()
+        {
+            var id = site.Query("Quester", "INSERT INTO tblTestsQ (UserId, TestType, Status, IsArchived) VALUES (1, 'Word', 'Complete', 'No'); SELECT CAST(SCOPE_IDENTITY() AS int)")[0][0];
+            try { Assert.Equal("0", Span(await site.Get(site.NewSession(), "TestMainQ/testMainQ"), "lastTest")); }
+            finally { site.Query("Quester", "DELETE FROM tblTestsQ WHERE TestId=@id", ("@id", id)); }
+        }
+
+        [Fact]
         public async Task TestsPageShowsTheLastCompletedScoreAndTheTruncatedAverage()
         {
             var body = await site.Get(site.NewSession(), "TestMainQ/testMainQ");
@@ -156,6 +170,7 @@ namespace sybevik.Tests
         {
             var token = Guid.NewGuid().ToString("N");
             site.Query("Quester", "INSERT INTO tblNotesQ (UserId, Category, Title, NoteContent) VALUES (1, 'quiz', @t, 'found by search')", ("@t", "Quiz note " + token));
+            site.Query("Quester", "INSERT INTO tblNotesQ (UserId, Category, Title, NoteContent) VALUES (2, 'quiz', @t, 'another user''s')", ("@t", "Quiz note " + token));
             var c = site.NewSession();
             Assert.True(Items(await site.Get(c, "UserNotesQ/userNotesQ"), "notes").Count > 1);
             Assert.Equal(new[] { "<b>Quiz note " + token + "</b> (quiz): found by search" }, Items(await site.Get(c, "UserNotesQ/Search?search=" + token), "notes"));

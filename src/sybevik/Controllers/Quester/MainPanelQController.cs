@@ -114,6 +114,7 @@ namespace sybevik.Controllers.Quester
         {
             int wordId = int.Parse(Session["WordId"].ToString());
             WordBll.UpdateFavStatus(wordId, "Yes");
+            ViewBag.x = Session["ViewBag.x"];
             return View("MainPanelQ");
         }
         public ActionResult btnAddSkip_Click()

@@ -78,6 +78,11 @@ namespace sybevik.Controllers.Quester
             Session["rowindex"] = (Int32.Parse(Session["rowindex"].ToString()) - 1);
             rowindex = Int32.Parse(Session["rowindex"].ToString());
 
+            if (rowindex < 0)
+            {
+                rowindex = dt.Rows.Count - 1;
+                Session["rowindex"] = rowindex;
+            }
             if (rowindex >= 0)
             {
                 Session["WordId"] = dt.Rows[rowindex]["WordId"].ToString();
@@ -157,6 +162,7 @@ namespace sybevik.Controllers.Quester
         {
             int WordId = Int32.Parse(Session["WordId"].ToString());
             WordBll.UpdateFavStatus(WordId, "Yes");
+            ViewBag.z = Session["ViewBag.z"];
 
             return View("ReverseTestQ");
         }

@@ -30,13 +30,14 @@ namespace sybevik.Controllers.Quester
 
         protected void FillArchiveTests()
         {
-            ds = TestBll.SelectArchiveTests(int.Parse(Session["UserId"].ToString()));
+            int UserId = int.Parse(Session["UserId"].ToString());
+            ds = TestBll.SelectArchiveTests(UserId);
             Session["ArchiveTests"] = ds.Tables["tblArchiveTests"];
             try
             {
                 ViewBag.list = (
                         from x in en.tblTestsQs
-                        where (x.TestId != null) && (x.IsArchived == "Yes")
+                        where (x.TestId != null) && (x.IsArchived == "Yes") && (x.UserId == UserId)
                        select x).ToList();
             }
             catch (NullReferenceException ex1)

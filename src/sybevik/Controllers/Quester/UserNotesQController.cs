@@ -23,16 +23,18 @@ namespace sybevik.Controllers.Quester
 
         protected void FillNotes()
         {
-            ds = TestBll.SelectUserNotes(int.Parse(Session["UserId"].ToString()));
+            int UserId = int.Parse(Session["UserId"].ToString());
+            ds = TestBll.SelectUserNotes(UserId);
             Session["Notes"] = ds.Tables["tblNotes"];
-            ViewBag.notes = en.tblNotesQs.ToList();
+            ViewBag.notes = en.tblNotesQs.Where(x => x.UserId == UserId).ToList();
         }
         public ActionResult Search()
         {
-            ds = TestBll.SelectUserNotes(int.Parse(Session["UserId"].ToString()));
+            int UserId = int.Parse(Session["UserId"].ToString());
+            ds = TestBll.SelectUserNotes(UserId);
             string keyword = Request["search"];
             Session["Notes"] = ds.Tables["tblNotes"];
-            ViewBag.notes = (from x in en.tblNotesQs where x.Title.Contains(keyword) select x).ToList();
+            ViewBag.notes = (from x in en.tblNotesQs where x.Title.Contains(keyword) && x.UserId == UserId select x).ToList();
             return View("userNotesQ");
         }
     }
