@@ -281,12 +281,13 @@ namespace BRADENO
         /// </summary>
         public int UpdateTestScore(int TestId)
         {
-            // With no test words this is 0 / 0, which gives NaN.
-            double Score = GetTotalCorrectWords(TestId) / GetTotalTestWords(TestId) * 100;
+            // A test with no words scores 0.
+            double TotalWords = GetTotalTestWords(TestId);
+            double Score = TotalWords == 0 ? 0 : GetTotalCorrectWords(TestId) / TotalWords * 100;
             dbconn.ClearPools();
             dbconn.openConnection();
-            // The score is placed into the SQL text with the current culture's formatting.
-            dbconn.com = new SqlCommand("Update tblTests set Score=" + Score + " Where TestId=" + TestId, dbconn.con);
+            dbconn.com = new SqlCommand("Update tblTests set Score=@Score Where TestId=" + TestId, dbconn.con);
+            dbconn.com.Parameters.AddWithValue("@Score", Score);
             retint = dbconn.com.ExecuteNonQuery();
             dbconn.closeConnection();
             return retint;
@@ -313,29 +314,29 @@ namespace BRADENO
             return retint;
         }
         /// <summary>
-        /// GetInt32 fails on a NULL Score; when no row is found, the value left from the last call
-        /// is returned.
+        /// A NULL Score (a test not yet scored) and an unknown test id both give 0.
         /// </summary>
         public int GetTestScoreById(int TestId)
         {
+            retint = 0;
             dbconn.ClearPools();
             dbconn.openConnection();
             dbconn.com=new SqlCommand("SELECT Score from tblTests where TestId="+TestId,dbconn.con);
             dbconn.dr=dbconn.com.ExecuteReader();
             if(dbconn.dr.Read())
             {
-                retint=dbconn.dr.GetInt32(0);
+                retint=dbconn.dr.IsDBNull(0) ? 0 : dbconn.dr.GetInt32(0);
             }
             dbconn.dr.Close();
             dbconn.closeConnection();
             return retint;
         }
         /// <summary>
-        /// The CASE turns an all-NULL average into 0. A user with no tests returns no row, so the
-        /// value left from the last call is returned.
+        /// The CASE turns an all-NULL average into 0. A user with no tests returns no row, and so 0.
         /// </summary>
         public int GetAverageTestScore(int UserId)
         {
+            retint = 0;
             dbconn.ClearPools();
             dbconn.openConnection();
             dbconn.com = new SqlCommand("SELECT CASE When AVG(Score) IS NULL then 0 else AVG(Score) END AS Score FROM  dbo.tblTests GROUP BY UserId HAVING (UserId = " + UserId + ")", dbconn.con);

@@ -34,6 +34,7 @@ namespace BRADENO
 
         public DataSet SelectUsers()
         {
+            this.retds.Clear();
             this.dbconn.ClearPools();
             this.dbconn.openConnection();
             this.dbconn.da = new System.Data.SqlClient.SqlDataAdapter("SELECT UserId,UserName FROM dbo.tblUser WHERE Status='Active'", this.dbconn.con);
@@ -44,6 +45,7 @@ namespace BRADENO
 
         public DataSet SelectUserDetail(int UserId)
         {
+            this.retds.Clear();
             this.dbconn.ClearPools();
             this.dbconn.openConnection();
             this.dbconn.da = new System.Data.SqlClient.SqlDataAdapter("SELECT * FROM dbo.tblUser WHERE UserID='" + UserId + "'", this.dbconn.con);
@@ -133,7 +135,7 @@ namespace BRADENO
         {
             this.dbconn.ClearPools();
             this.dbconn.openConnection();
-            this.dbconn.com = new System.Data.SqlClient.SqlCommand("SELECT Email from tblUser where UserId='" + UserId + "'", this.dbconn.con1);
+            this.dbconn.com = new System.Data.SqlClient.SqlCommand("SELECT Email from tblUser where UserId='" + UserId + "'", this.dbconn.con);
             this.dbconn.dr = this.dbconn.com.ExecuteReader();
             bool flag = false;
             if (this.dbconn.dr.Read())
@@ -155,6 +157,7 @@ namespace BRADENO
             this.dbconn.da1 = new System.Data.SqlClient.SqlDataAdapter("SELECT Email from tblUser where Email=@Email", this.dbconn.con1);
             this.dbconn.da1.SelectCommand.Parameters.AddWithValue("@Email", email ?? "");
             this.dbconn.da1.Fill(this.retds, "Users");
+            this.dbconn.closeConnection1();
             bool flag = false;
             if((this.retds.Tables.Count>0) && (this.retds.Tables[0].Rows.Count>0))
             {
@@ -168,15 +171,14 @@ namespace BRADENO
             DateTime today = DateTime.Today;
             DateTime time2 = today.AddDays(30.0);
             this.dbconn.openConnection();
-            this.dbconn.com = new System.Data.SqlClient.SqlCommand("Insert into tblUser (UserName, Password, ForeName, SurName, Email, RegMode, Status) values(@UserName,@Password,@ForeName,@SurName,@Email,'Trial', 'Active')", this.dbconn.con);
+            this.dbconn.com = new System.Data.SqlClient.SqlCommand("Insert into tblUser (UserName, Password, ForeName, SurName, Email, RegMode, Status) values(@UserName,@Password,@ForeName,@SurName,@Email,'Trial', 'Active');SELECT SCOPE_IDENTITY()", this.dbconn.con);
             this.dbconn.com.Parameters.AddWithValue("@UserName", UserName ?? "");
             this.dbconn.com.Parameters.AddWithValue("@Password", Password ?? "");
             this.dbconn.com.Parameters.AddWithValue("@ForeName", ForeName ?? "");
             this.dbconn.com.Parameters.AddWithValue("@SurName", SurName ?? "");
             this.dbconn.com.Parameters.AddWithValue("@Email", Email ?? "");
-            this.retint = this.dbconn.com.ExecuteNonQuery();
+            int maxUserId = Convert.ToInt32(this.dbconn.com.ExecuteScalar());
             this.dbconn.closeConnection();
-            int maxUserId = this.GetMaxUserId();
             this.dbconn.openConnection();
             this.dbconn.com = new System.Data.SqlClient.SqlCommand(string.Concat(new object[] { "Insert into tblUserDetails (UserId, JoiningDate, EndDate, RemainingDays) values(", maxUserId, ",'", today, "','", time2, "',30)" }), this.dbconn.con);
             this.retint = this.dbconn.com.ExecuteNonQuery();

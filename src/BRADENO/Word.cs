@@ -224,7 +224,7 @@ namespace BRADENO
             this.dbconn.com = new System.Data.SqlClient.SqlCommand("Delete from tblWords Where WordId=" + WordId, this.dbconn.con);
             this.retint = this.dbconn.com.ExecuteNonQuery();
             this.dbconn.com = new System.Data.SqlClient.SqlCommand("Delete from tblTestWords Where WordId=" + WordId, this.dbconn.con);
-            this.retint = this.dbconn.com.ExecuteNonQuery();
+            this.dbconn.com.ExecuteNonQuery();
             this.dbconn.closeConnection();
             return this.retint;
         }

@@ -92,8 +92,8 @@ namespace sybevik.Tests
             var titles = Rows("SELECT Title FROM tblNotes WHERE UserId = 1 ORDER BY NoteId").Select(r => r[0]).ToList();
             Assert.True(titles.Count > 1);
             Assert.Equal(titles, Cells(body, "userTitle"));
+            Assert.Equal(Sorted(titles), Sorted(Cells(body, "title")));
             var all = Rows("SELECT Title FROM tblNotes").Select(r => r[0]).ToList();
-            Assert.Equal(Sorted(all), Sorted(Cells(body, "title")));
             var filter = titles[0].Split(' ').OrderByDescending(s => s.Length).First().ToUpperInvariant();
             var found = await site.Get(c, "Notes/search?focusedinput=" + Uri.EscapeDataString(filter));
             var expected = all.Where(t => Has(t, filter)).ToList();
@@ -125,7 +125,15 @@ namespace sybevik.Tests
             Assert.True(scores.Distinct().Count() > 1);
             Assert.Equal(Convert.ToString(last[2]), Hook(body, "lastResult"));
             Assert.Equal((scores.Sum() / scores.Count).ToString(), Hook(body, "overallRating"));
-            Assert.Equal(Sorted(Rows("SELECT TestId FROM tblTests WHERE IsArchived = 'Yes'").Select(r => r[0])), Sorted(Cells(body, "testId")));
+            Assert.Equal(Sorted(Rows("SELECT TestId FROM tblTests WHERE UserId = 1 AND IsArchived = 'Yes'").Select(r => r[0])), Sorted(Cells(body, "testId")));
+        }
+
+        [Fact]
+        public async Task ExamArchiveShowsALastCompletedTestWithNoScoreAs0()
+        {
+            var id = site.Query("wordutipia", "INSERT INTO tblTests (UserId, TestType, Status, IsArchived) VALUES (1, 'Word', 'Complete', 'No'); SELECT CAST(SCOPE_IDENTITY() AS int)")[0][0];
+            try { Assert.Equal("0", Hook(await site.Get(site.NewSession(), "ExamArchive/examArchive"), "lastResult")); }
+            finally { site.Query("wordutipia", "DELETE FROM tblTests WHERE TestId = @id", ("@id", id)); }
         }
 
         [Fact]

@@ -29,11 +29,12 @@ namespace sybevik.Controllers
 
         protected void FillArchiveTests()
         {
-            ds = TestBll.SelectArchiveTests(int.Parse(Session["UserId"].ToString()));
+            int UserId = int.Parse(Session["UserId"].ToString());
+            ds = TestBll.SelectArchiveTests(UserId);
             Session["ArchiveTests"] = ds.Tables["tblArchiveTests"];
             ViewBag.testList = (
                         from x in dbEntities.tblTests
-                        where (x.TestId != null) && (x.IsArchived == "Yes")
+                        where (x.TestId != null) && (x.IsArchived == "Yes") && (x.UserId == UserId)
                         select x).ToList();
         }
     }

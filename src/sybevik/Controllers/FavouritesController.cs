@@ -37,7 +37,7 @@ namespace sybevik.Controllers
             ds = WordBll.SelectAllWords();
             Session["Words"] = ds.Tables["tblWords"];
             ViewBag.allWords = dbEntities.tblWords.Where(x => x.IsFav.Equals("Yes")).ToList();
-            wrd = dbEntities.tblWords.FirstOrDefault();
+            wrd = dbEntities.tblWords.Where(x => x.IsFav.Equals("Yes")).FirstOrDefault();
             if (wrd != null)
             {
                 ViewBag.word = wrd.Word;

@@ -37,10 +37,13 @@ namespace sybevik.Controllers
             rowindex = Int32.Parse(Session["rowindex"].ToString());
 
 
-            Session["WordId"] = ds.Tables["tblRandomWords"].Rows[rowindex]["WordId"].ToString();
+            if (ds.Tables["tblRandomWords"].Rows.Count > 0)
+            {
+                Session["WordId"] = ds.Tables["tblRandomWords"].Rows[rowindex]["WordId"].ToString();
 
-            ViewBag.x = ds.Tables["tblRandomWords"].Rows[rowindex]["Word"].ToString();
-            Session["ViewBag.x"] = ViewBag.x;
+                ViewBag.x = ds.Tables["tblRandomWords"].Rows[rowindex]["Word"].ToString();
+                Session["ViewBag.x"] = ViewBag.x;
+            }
         }
 
         public ActionResult btn_nextClick()

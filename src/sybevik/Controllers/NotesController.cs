@@ -35,10 +35,11 @@ namespace sybevik.Controllers
 
         protected void FillNotes()
         {
-            ds = TestBll.SelectUserNotes(int.Parse(Session["UserId"].ToString()));
+            int UserId = int.Parse(Session["UserId"].ToString());
+            ds = TestBll.SelectUserNotes(UserId);
             Session["Notes"] = ds.Tables["tblNotes"];
 
-            ViewBag.allNotes = dbEntities.tblNotes.Where(x => x.NoteId != null).ToList();
+            ViewBag.allNotes = dbEntities.tblNotes.Where(x => x.NoteId != null && x.UserId == UserId).ToList();
             ViewBag.initial = "Default input";
 
         }
