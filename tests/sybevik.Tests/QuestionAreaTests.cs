@@ -82,9 +82,13 @@ namespace sybevik.Tests
             var other = Unique("q");
             Assert.Equal("Sorry! Category already exists", await Add(c, category, other, "A", answers));
             Assert.Empty(Words(other));
-            // The same question again, without a category, is refused too.
+            // The same question again, without a category or with a new one, is refused too, and
+            // the new category is not stored.
             Assert.Equal("Sorry! Question already exists", await Add(c, "", question, "A", answers));
+            var unused = Unique("cat");
+            Assert.Equal("Sorry! Question already exists", await Add(c, unused, question, "A", answers));
             Assert.Single(Words(question));
+            Assert.Empty(site.Query("wordutipia", "SELECT CategoryId FROM tblCategoryC WHERE Category = @c", ("@c", unused)));
         }
 
         [Fact]
@@ -108,6 +112,29 @@ namespace sybevik.Tests
             Assert.Equal(wordId, Convert.ToInt32(Assert.Single(Words(edited))[0]));
             Assert.Equal(answers.Select((a, i) => (a, i == 3)), Answers(wordId).Select(r => ((string)r[0], Convert.ToBoolean(r[1]))));
             Assert.Equal(firstAnswers, Answers(1).Count);
+        }
+
+        [Fact]
+        public async Task EditKeepingTheTextUnderANewCategoryAnswersItExistsAndStoresNoCategory()
+        {
+            var c = site.NewSession();
+            var question = Unique("q");
+            Assert.Equal("Question Inserted Successfully", await Add(c, "", question, "A", new[] { "w", "x", "y", "z" }));
+            var wordId = Convert.ToInt32(Assert.Single(Words(question))[0]);
+            var category = Unique("cat");
+            Assert.Equal("Sorry! Question already exists", Success(await site.Get(c, "/EditC/AddNewWord?WordId=" + wordId + "&" + Form(category, question, "B", new[] { "a", "b", "c", "d" }))));
+            Assert.Empty(site.Query("wordutipia", "SELECT CategoryId FROM tblCategoryC WHERE Category = @c", ("@c", category)));
+            Assert.Equal(new[] { "w", "x", "y", "z" }, Answers(wordId).Select(r => (string)r[0]));
+        }
+
+        [Fact]
+        public async Task EditWithoutAWordIdAnswersItCouldNotBeUpdated()
+        {
+            var c = site.NewSession();
+            await site.Get(c, "/EditC/EditC");
+            var body = await site.Get(c, "/EditC/AddNewWord?" + Form("", Unique("q"), "A", new[] { "a", "b", "c", "d" }));
+            Assert.Equal("Sorry! Question could not be updated", Success(body));
+            Assert.DoesNotContain("Exception", body);
         }
 
         [Fact]

@@ -275,16 +275,16 @@ namespace BRADENO.DAL
         }
         public int UpdateTestScore(int TestId)
         {
-            // The score is a percentage. With 7 of 10 words correct it is (7 / 10) * 100 = 70. The
-            // counts are doubles, so a test with no words gives 0 / 0, which is NaN, and a test
-            // with no correct words gives 0.
-            double dscore = (GetTotalCorrectWords(TestId) / GetTotalTestWords(TestId)) * 100;
+            // The score is a percentage. With 7 of 10 words correct it is (7 / 10) * 100 = 70. A
+            // test with no words, or with no correct words, gives 0.
+            double totalWords = GetTotalTestWords(TestId);
+            double dscore = totalWords == 0 ? 0 : (GetTotalCorrectWords(TestId) / totalWords) * 100;
             dbconn.ClearPools();
             dbconn.openConnection();
-            // The score goes into the SQL as text in the current culture's number format. A value
-            // such as 66.666666666666671 is written as it is, and the Score column's type decides
-            // how it is stored.
-            dbconn.com = new System.Data.SqlClient.SqlCommand("Update tblTestsC set Score=" + dscore + " Where TestId=" + @TestId, dbconn.con);
+            // The score goes in as a parameter, and the Score column's type decides how it is
+            // stored.
+            dbconn.com = new System.Data.SqlClient.SqlCommand("Update tblTestsC set Score=@Score Where TestId=" + @TestId, dbconn.con);
+            dbconn.com.Parameters.AddWithValue("@Score", dscore);
             retint = dbconn.com.ExecuteNonQuery();
             dbconn.closeConnection();
             return retint;
@@ -311,6 +311,7 @@ namespace BRADENO.DAL
         }
         public int GetTestScoreById(int TestId)
         {
+            retint = 0;
             dbconn.ClearPools();
             dbconn.openConnection();
             dbconn.com = new System.Data.SqlClient.SqlCommand("SELECT Score from tblTestsC where TestId=" + @TestId, dbconn.con);
@@ -318,9 +319,9 @@ namespace BRADENO.DAL
             if (dbconn.dr.Read())
             {
                 // Score is read as a decimal, and Convert.ToInt32 rounds to the nearest even
-                // integer: 66.5 becomes 66 and 67.5 becomes 68. If no row matches, the value left
-                // in retint by an earlier call on this instance is returned. A NULL Score throws.
-                retint =Convert.ToInt32( dbconn.dr.GetDecimal(0)); 
+                // integer: 66.5 becomes 66 and 67.5 becomes 68. If no row matches, or the Score
+                // is NULL, this returns 0.
+                retint = dbconn.dr.IsDBNull(0) ? 0 : Convert.ToInt32( dbconn.dr.GetDecimal(0)); 
             }
             dbconn.dr.Close();
             dbconn.closeConnection();
@@ -328,10 +329,11 @@ namespace BRADENO.DAL
         }
         public int GetAverageTestScore(int UserId)
         {
+            retint = 0;
             dbconn.ClearPools();
             dbconn.openConnection();
             // The CASE turns a NULL average into 0 when every Score for the user is NULL. A user
-            // with no tests gets no row, and the method then returns whatever retint already held.
+            // with no tests gets no row, and the method then returns 0.
             dbconn.com = new System.Data.SqlClient.SqlCommand("SELECT CASE When AVG(Score) IS NULL then 0 else AVG(Score) END AS Score FROM  tblTestsC GROUP BY UserId HAVING (UserId = "+@UserId+")", dbconn.con);
             dbconn.dr = dbconn.com.ExecuteReader();
             if (dbconn.dr.Read())
@@ -689,7 +691,7 @@ namespace BRADENO.DAL
             // answer and result for the word, limited to the given password.
             string strqry = "select CHAR (CAST (96+ROW_NUMBER() OVER (Order BY answer_Id) AS VARCHAR)) + ') ' + ' ' + answer_text, answer_correct from tbl_AnswerC where wordid = " + wordId + "; " +
                                    "select distinct  sharedTest_Userid,tblUserC.username,tblUserC.forename + ' ' + tblUserC.surname as name, tbl_AnswerC.answer_text as 'answer given',tblTestWordsC.Result as Result from tbl_sharedTestC  inner join tblUserC on tbl_sharedTestC .sharedtest_userid = tblUserC.userid " +
-                                   "inner join tblTestsC on tblTestsC.UserId = tblUserC.userid inner join tblTestWordsC on tblTestWordsC.testid = tblTestsC.testid and tblTestWordsC.wordid = " + wordId + " " +
+                                   "inner join tblTestsC on tblTestsC.UserId = tblUserC.userid and tblTestsC.sharedTest_UId = tbl_sharedTestC.sharedTest_UId inner join tblTestWordsC on tblTestWordsC.testid = tblTestsC.testid and tblTestWordsC.wordid = " + wordId + " " +
                                    "inner join tbl_AnswerC on tbl_AnswerC.answer_id = tblTestWordsC.answer_id where sharedtest_password = @password";
           
             DataSet ds = new DataSet();

@@ -55,6 +55,7 @@ namespace BRADENO.DAL
 
         public DataSet SelectUsers()
         {
+			retds.Clear();
 			dbconn.ClearPools();
 			dbconn.openConnection();
 			dbconn.da=new SqlDataAdapter("SELECT UserId,UserName FROM tblUserC WHERE Status='Active'",dbconn.con);
@@ -158,19 +159,15 @@ namespace BRADENO.DAL
 			DateTime date=DateTime.Now;
 			DateTime endDate= date.AddDays(30);
 			dbconn.openConnection();
-			dbconn.com=new SqlCommand("Insert into tblUserC (UserName, Password, ForeName, SurName, Email, RegMode, Status,Company) values(@UserName,@Password,@ForeName,@SurName,@Email,'Trial', 'Active',@Company)",dbconn.con);
+			dbconn.com=new SqlCommand("Insert into tblUserC (UserName, Password, ForeName, SurName, Email, RegMode, Status,Company) values(@UserName,@Password,@ForeName,@SurName,@Email,'Trial', 'Active',@Company);SELECT SCOPE_IDENTITY()",dbconn.con);
 			AddParam(dbconn.com,"@UserName",UserName);
 			AddParam(dbconn.com,"@Password",Password);
 			AddParam(dbconn.com,"@ForeName",ForeName);
 			AddParam(dbconn.com,"@SurName",SurName);
 			AddParam(dbconn.com,"@Email",Email);
 			AddParam(dbconn.com,"@Company",Company);
-			retint=dbconn.com.ExecuteNonQuery();
+			int uid=Convert.ToInt32(dbconn.com.ExecuteScalar());
 			dbconn.closeConnection();
-			
-			
-
-			int uid= GetMaxUserId();
 			dbconn.openConnection();
 			dbconn.com=new SqlCommand("Insert into tblUserDetailsC (UserId, JoiningDate, EndDate, RemainingDays) values(" + uid + ",'" + date.ToString("MM/dd/yyyy") + "','"+endDate.ToString ("MM/dd/yyyy")+"',30)",dbconn.con);
 			retint=dbconn.com.ExecuteNonQuery();

@@ -593,9 +593,7 @@ namespace BRADENO.DAL
             dbconn.com = new SqlCommand("Delete from tblWordsC Where WordId=" + WordId, dbconn.con);
             retint = dbconn.com.ExecuteNonQuery();
             dbconn.com = new SqlCommand("Delete from tblTestWords Where WordId=" + WordId, dbconn.con);
-            // retint is overwritten here, so the method returns the number of tblTestWords rows
-            // deleted, not whether the word existed.
-            retint = dbconn.com.ExecuteNonQuery();
+            dbconn.com.ExecuteNonQuery();
 
             dbconn.closeConnection();
             return retint;

@@ -46,14 +46,13 @@ namespace sybevik.Controllers.Choicer
 
                     if (checkCategory == "No")
                     {
-
-                        //insert into DB
-                        i = WordBll.InsertCategory(int.Parse(Session["UserId"].ToString()), Category);
-                        maxCategoryId = WordBll.MaxCategoryId(int.Parse(Session["UserId"].ToString()));
-
                         string checkWord = WordBll.IsWordExists(int.Parse(Session["UserId"].ToString()), Existing);
                         if (checkWord == "No")
                         {
+                            //insert into DB
+                            i = WordBll.InsertCategory(int.Parse(Session["UserId"].ToString()), Category);
+                            maxCategoryId = WordBll.MaxCategoryId(int.Parse(Session["UserId"].ToString()));
+
                             i = WordBll.InsertWord(int.Parse(Session["UserId"].ToString()), Existing, "", "", "", "", maxCategoryId, 0, spk);
 
                             correctOption = Request["correctOption"];  // options taken from the radio buttons A, B, C, D
@@ -140,9 +139,9 @@ namespace sybevik.Controllers.Choicer
 
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                ViewBag.Success = (e).ToString();
+                ViewBag.Success = "Sorry! Question could not be inserted";
             }
 
             return View("addNewQuestionC");

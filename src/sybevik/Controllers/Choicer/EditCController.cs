@@ -45,14 +45,12 @@ namespace sybevik.Controllers.Choicer
                     String Catcheck = WordBll.IsCategoryExists(int.Parse(Session["UserId"].ToString()), cat);
                     if (Catcheck == "No")
                     {
-
-                        var flag1 = WordBll.InsertCategory(int.Parse(Session["UserId"].ToString()), cat);
-                        catid = WordBll.MaxCategoryId(int.Parse(Session["UserId"].ToString()));
-
-
                         String check = WordBll.IsWordExists(int.Parse(Session["UserId"].ToString()), question);
                         if (check == "No")
                         {
+                            var flag1 = WordBll.InsertCategory(int.Parse(Session["UserId"].ToString()), cat);
+                            catid = WordBll.MaxCategoryId(int.Parse(Session["UserId"].ToString()));
+
                             var flag = WordBll.UpdateWord(int.Parse(Request.QueryString["WordId"].ToString()), question, "", "", "", "", catid, 0, shared);
                             flag = int.Parse(Request.QueryString["WordId"].ToString());
 
@@ -96,6 +94,10 @@ namespace sybevik.Controllers.Choicer
                             iscorrect = false;
 
                             ViewBag.Success = "Question Updated Successfully";
+                        }
+                        else
+                        {
+                            ViewBag.Success = "Sorry! Question already exists";
                         }
                     }
                     else
@@ -150,9 +152,9 @@ namespace sybevik.Controllers.Choicer
                     ViewBag.Success = "Question Updated Successfully";
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                ViewBag.Success = e.ToString();
+                ViewBag.Success = "Sorry! Question could not be updated";
             }
 
             return View("EditC");
